@@ -84,6 +84,7 @@ public static class Level
 		causticsPlane.AddComponent<AnimateUVs>();
 		var seal = Place("LeopardSeal", -20, -12, 25);
 		seal.AddComponent<Animation>();
+		seal.AddComponent<AITest>();
 		var blend = seal.AddComponent<AnimBlend>();
 		blend.animOne = "Swim";
 		blend.animTwo = "Look";

@@ -30,6 +30,7 @@ namespace UnityEngine
 		public static void NewScene ()
 		{
 			scene.Clear(); added.Clear(); destroyQueue.Clear(); coroutines.Clear(); GUI.drawn.Clear();
+			// Two empty frames of input leave no key down or up.
 			Input.held.Clear(); Input.axes.Clear(); Input.NextFrame(); Input.NextFrame();
 			time = 0; Time.timeScale = 1; AudioListener.volume = 1; Application.loadedLevel = -1;
 			Screen.showCursor = true; Screen.lockCursor = false;
