@@ -19,7 +19,7 @@ for (string line; (line = Console.ReadLine()) != null;) {
 	foreach (var input in parts.Skip(1)) {
 		var pair = input.Split('=', 2);
 		if (pair.Length == 1) Input.held.Add(input);
-		else if (pair[0] == "mouse") Input.mousePosition = new Vector3(Number(pair[1].Split(' ')[0]), Number(pair[1].Split(' ')[1]), 0);
+		else if (pair[0] == "mouse" && pair[1].Split(' ') is var xy) Input.mousePosition = new Vector3(Number(xy[0]), Number(xy[1]), 0);
 		else Input.axes[pair[0]] = Number(pair[1]);
 	}
 	var sources = Engine.scene.Select(o => o.GetComponent(typeof(AudioSource)) as AudioSource).Where(s => s != null).ToArray();

@@ -112,8 +112,9 @@ namespace UnityEngine
 			var bodies = scene.Select(o => o.GetComponent(typeof(Rigidbody))).Where(r => r != null).Cast<Rigidbody>().ToArray();
 			foreach (var body in bodies) body.transform.position += body.velocity * Time.deltaTime;
 			var triggers = scene.Select(o => o.GetComponent(typeof(Collider)) as Collider).Where(c => c != null && c.isTrigger).ToArray();
+			var bodyColliders = bodies.Select(b => b.GetComponent(typeof(Collider)) as Collider).Where(c => c != null).ToArray();
 			foreach (var trigger in triggers)
-				foreach (var other in bodies.Select(b => b.GetComponent(typeof(Collider)) as Collider).Where(c => c != null && c != trigger))
+				foreach (var other in bodyColliders.Where(c => c != trigger))
 				{
 					if (Vector3.Distance(trigger.transform.position, other.transform.position) >= trigger.radius + other.radius)
 					{
