@@ -20,10 +20,10 @@ public class TakePhotograph : MonoBehaviour
 	public virtual void Start()
 	{
 		cam = GameObject.Find("Main Camera");
-		cameraFlash = (Light)(GameObject.Find("Camera Flash").GetComponent(typeof(Light)));
-		photoManagerScript = (PhotoManager)(GameObject.Find("PhotographManager").GetComponent(typeof(PhotoManager)));
+		cameraFlash = (Light)GameObject.Find("Camera Flash").GetComponent(typeof(Light));
+		photoManagerScript = (PhotoManager)GameObject.Find("PhotographManager").GetComponent(typeof(PhotoManager));
 		audio.minDistance = 100;
-		mouseLookScript = (MouseLook)(GameObject.Find("Main Camera").GetComponent(typeof(MouseLook)));
+		mouseLookScript = (MouseLook)GameObject.Find("Main Camera").GetComponent(typeof(MouseLook));
 	}
 	
 	public virtual void Update()
@@ -92,9 +92,9 @@ public class TakePhotograph : MonoBehaviour
 	
 	public virtual IEnumerator IncrementCounterAndDestroy()
 	{
-		var textFX = (GameObject)(Instantiate(this.textFX, transform.position, Quaternion.FromToRotation(Vector3.forward, Vector3.up)));
+		Instantiate(textFX, transform.position, Quaternion.FromToRotation(Vector3.forward, Vector3.up));
 		photoManagerScript.IncrementPhoto();
-		var bubbles = (GameObject)(Instantiate(bubbleFX, transform.position, Quaternion.FromToRotation(Vector3.forward, Vector3.up)));
+		Instantiate(bubbleFX, transform.position, Quaternion.FromToRotation(Vector3.forward, Vector3.up));
 		yield return new WaitForSeconds(0.2f);
 		Destroy(correspondingCameraIcon);
 	}
