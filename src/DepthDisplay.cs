@@ -56,9 +56,9 @@ public class DepthDisplay : MonoBehaviour {
 	/// Shows the text for 5 seconds and then blanks it with a space. The flag tells callers the
 	/// slot is in use.
 	/// </summary>
-	public virtual IEnumerator DisplayDynamicText(string @string) { 
+	public virtual IEnumerator DisplayDynamicText(string text) { 
 		dynamicTextDisplayed = true;
-		dynamicText.text = @string;
+		dynamicText.text = text;
 		yield return new WaitForSeconds(5);
 		dynamicText.text = " ";
 		dynamicTextDisplayed = false;
