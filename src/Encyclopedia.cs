@@ -95,8 +95,8 @@ public class Encyclopedia : MonoBehaviour {
 	public virtual IEnumerator EnablePage () {
 		journal[currentPage].enabled = true;
 		AnimateText otherScript = journal[currentPage].GetComponent(typeof(AnimateText)) as AnimateText;
-		// Each page must carry an AnimateText component. SendMessage calls TextAnim, and the
-		// IEnumerator it returns is never started as a coroutine here.
+		// Each page must carry an AnimateText component. SendMessage calls TextAnim, and since it
+		// returns an IEnumerator it runs as a coroutine.
 		otherScript.SendMessage("TextAnim");
 		// The page sound plays 0.3 seconds after the page appears.
 		yield return new WaitForSeconds(.3f);
